@@ -1,0 +1,46 @@
+using System.ServiceModel;
+using GenericDeviceLibrary;
+
+
+
+namespace GenericDeviceService
+{
+    public class GenericDeviceService : IGenericDeviceService
+    {
+        static GenericDeviceCollection collection;
+
+        public bool LoadDeviceOutputDefinitions(string fileName)
+        {
+            bool success = false;
+
+            collection = new GenericDeviceCollection();
+
+            try
+            {
+                collection.Load(fileName);
+                success = true;
+            }
+            catch
+            {
+                success = false;
+            }
+
+            return success;
+        }
+
+        public bool SendDeviceOutput(string tagName)
+        {
+            bool success = false;
+
+            if (collection != null)
+            {
+                if (collection.DeviceCount > 0)
+                {
+                    success = collection.OutputToDevice(tagName);
+                }
+            }
+
+            return success;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+/*
+ * Contract for removing a device through ActionsTreeViewModel. Wire yields a RelayCommand<object>,
+ * and both checks receive that untyped argument.
+ */
+using WaiMvvmToolkit.Attributes;
+
+namespace Garrolor.NotificationCenter.Config.Controls.ActionsTreeView.Commands;
+
+[WaiMvvmIoc(Type = WaiMvvmIocType.Singelton)]
+public interface IRemoveDeviceCommand
+{
+	ActionsTreeViewModel ViewModel { get; set; }
+	void ExecuteCommand(object i_obj);
+	bool CanExecuteCommand(object i_obj);
+	global::WaiMvvmToolkit.Commands.RelayCommand<object> Wire(global::WaiMvvmToolkit.Base.DynamicViewModelBase i_Vm);
+}

@@ -1,0 +1,18 @@
+using WaiMvvmToolkit.Base;
+using WaiMvvmToolkit.Commands;
+
+#region Using Directives
+
+#endregion
+
+namespace Garrolor.NotificationCenter.Config.Controls.AddDeviceView.Design
+{
+    public class DesignAddDeviceViewModel : AddDeviceViewModel
+    {
+        public DesignAddDeviceViewModel()
+        {
+            DeviceType = GenericDeviceLibrary.GenericDeviceType.Arduino;
+            DeviceProperties = new PropertiesViews.ArduinoPropertiesView.ArduinoPropertiesView();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+
+namespace Garrolor.NotificationCenter.Config.Core.Method
+{
+	public class StringVerbosityEngine
+	{
+
+		public static string GetString(string i_ID, string i_Type, string i_Fallback, bool i_PutAsterisks = true)
+		{
+			var s = string.Format("ID_{0}_{1}", i_ID.Replace("-", "_"), i_Type);
+			var qq = Properties.Resources.ResourceManager.GetString(s);
+			if (!string.IsNullOrEmpty(qq))
+			{
+				return qq;
+			}
+
+			return !i_PutAsterisks ? i_Fallback : string.Format("*{0}*", i_Fallback);
+		}
+
+		public static string GetString(Guid i_ID, string i_Type, string i_Fallback, bool i_PutAsterisks = true)
+		{
+			return GetString(i_ID.ToString().ToUpper(), i_Type, i_Fallback, i_PutAsterisks);
+		}
+	}
+}

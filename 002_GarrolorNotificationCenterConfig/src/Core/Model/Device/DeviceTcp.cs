@@ -1,0 +1,68 @@
+using Garrolor.NotificationCenter.Config.Core.Model.Base;
+using Garrolor.NotificationCenter.Config.Core.Utils;
+using GenericDeviceLibrary;
+using Microsoft.Practices.Unity;
+using WaiMvvmToolkit;
+using WaiMvvmToolkit.Interfaces;
+using System;
+
+namespace Garrolor.NotificationCenter.Config.Core.Model.Device
+{
+	public class DeviceTcp : NotifyDevice, IGenericDeviceTCP
+	{
+		public string Address
+		{
+			get { return Get(() => Address); }
+			set { Set(() => Address, value); }
+		}
+
+		public int Port
+		{
+			get { return Get(() => Port); }
+			set { Set(() => Port, value); }
+		}
+
+        public DeviceTcp()
+        {
+            DeviceType = GenericDeviceType.NetworkTcp;
+            Active = true;
+        }
+
+        public override bool CanDoTest(NotifyAction i_NotifyAction)
+		{
+			return true;
+		}
+
+		public override bool CanDoEdit(NotifyAction i_Arg)
+		{
+			return true;
+		}
+
+		public override bool CanDoNew()
+		{
+			return Security.IsAdmin;
+		}
+
+		public override void DoNew()
+		{
+			var _notifyAction = new NotifyAction
+			{
+				Header = Guid.NewGuid().ToString(),
+				Description = string.Empty,
+				Output = string.Empty,
+				IsNew = true,
+				Parent = this
+			};
+			Actions.Add(_notifyAction);
+
+			var imed = IoC.UnityContainer.Resolve<IMediator>();
+			imed.NotifyColleagues(WindowEvents.OpenEditActionPacketWindow, _notifyAction);
+		}
+
+		public override void DoEdit(NotifyAction i_NotifyAction)
+		{
+			var imed = IoC.UnityContainer.Resolve<IMediator>();
+			imed.NotifyColleagues(WindowEvents.OpenEditActionPacketWindow, i_NotifyAction);
+		}
+	}
+}

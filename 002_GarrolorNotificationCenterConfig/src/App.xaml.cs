@@ -155,11 +155,11 @@ namespace Garrolor.NotificationCenter.Config
 
         private static ContextMenu CreateContextMenu()
         {
-            var open = new MenuItem(Resources.TrayRunner_Open_Menu);
+            var open = new MenuItem(Config.Properties.Resources.TrayRunner_Open_Menu);
             open.Click += (i_Sender, i_Args) => ShowConfigWindow();
             // Index fixes the menu order: Open first, Exit second.
             open.Index = 0;
-            var close = new MenuItem(Resources.TrayRunner_Exit_Menu);
+            var close = new MenuItem(Config.Properties.Resources.TrayRunner_Exit_Menu);
             // Shutdown raises Exit, where App_Exit hides the icon.
             close.Click += (d, e) =>
                            Current.Shutdown();
@@ -175,10 +175,10 @@ namespace Garrolor.NotificationCenter.Config
         {
             _notifyIcon = new NotifyIcon
             {
-                Icon = Resources.TrayIcon,
+                Icon = Config.Properties.Resources.TrayIcon,
                 ContextMenu = CreateContextMenu(),
                 Visible = true,
-                Text = Resources.TrayRunner_Tooltip_Description
+                Text = Config.Properties.Resources.TrayRunner_Tooltip_Description
             };
             _notifyIcon.DoubleClick += (i_Sender, i_Args) => ShowConfigWindow();
         }
@@ -221,9 +221,9 @@ namespace Garrolor.NotificationCenter.Config
             Logger.Trace("Loading culture");
             // Drops cached resource sets so that strings are looked up again for the culture set
             // below.
-            Resources.ResourceManager.ReleaseAllResources();
+            Config.Properties.Resources.ResourceManager.ReleaseAllResources();
             var culture = new CultureInfo(_userPreferences.CurrentLanguage);
-            Resources.Culture = culture;
+            Config.Properties.Resources.Culture = culture;
             Thread.CurrentThread.CurrentUICulture = culture;
             Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture;
             Logger.Trace("Initializing Unity core");

@@ -4,6 +4,7 @@ using Garrolor.NotificationCenter.Config.Properties;
 using Microsoft.Practices.Unity;
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Markup;
 using WaiMvvmToolkit;
 using WaiMvvmToolkit.Base;
 using WaiMvvmToolkit.Interfaces;
@@ -11,11 +12,14 @@ using Garrolor.NotificationCenter.Config.Core.Utils;
 
   namespace Garrolor.NotificationCenter.Config
 {
-  public partial class ShellWindow:Window, IShellWindow
+  /// <summary>
+  /// The main window of either mode; ShellWindow and BasicShellWindow differ only in their XAML.
+  /// </summary>
+  public class ShellWindowBase : Window, IShellWindow
   {
     #region ctor
 
-    public ShellWindow()
+    protected ShellWindowBase()
     {
       if (!DynamicViewModelBase.IsInDesignModeStatic)
       {
@@ -30,7 +34,7 @@ using Garrolor.NotificationCenter.Config.Core.Utils;
         _userPreferences = IoC.UnityContainer.Resolve<IUserPreferences>();
       }
 
-      InitializeComponent();
+      ((IComponentConnector)this).InitializeComponent();
 
       _userPreferences?.RestoreWindow(this);
 
@@ -76,5 +80,9 @@ using Garrolor.NotificationCenter.Config.Core.Utils;
     private readonly IUserPreferences _userPreferences;
 
     #endregion
+  }
+
+  public partial class ShellWindow : ShellWindowBase
+  {
   }
 }

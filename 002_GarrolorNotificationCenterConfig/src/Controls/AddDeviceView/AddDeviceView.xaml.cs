@@ -100,7 +100,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.AddDeviceView
         {
             switch (i_DeviceType)
             {
-                case GenericDeviceLibrary.GenericDeviceType.Arduino:
+                case GenericDeviceLibrary.GenericDeviceType.RS232:
                     DeviceProperties = new PropertiesViews.ArduinoPropertiesView.ArduinoPropertiesView();
                     if (IsNewDeviceMode)
                     {
@@ -116,7 +116,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.AddDeviceView
                     }
                     ((PropertiesViews.SoundPropertiesView.SoundPropertiesViewModel)DeviceProperties.DataContext).Device = (Core.Model.Device.DeviceSound)AddedDevice;
                     break;
-                case GenericDeviceLibrary.GenericDeviceType.Tcp:
+                case GenericDeviceLibrary.GenericDeviceType.TCP:
                     DeviceProperties = new PropertiesViews.TcpipPropertiesView.TcpipPropertiesView();
                     if (IsNewDeviceMode)
                     {

@@ -11,7 +11,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.AddDeviceView.Design
     {
         public DesignAddDeviceViewModel()
         {
-            DeviceType = GenericDeviceLibrary.GenericDeviceType.Arduino;
+            DeviceType = GenericDeviceLibrary.GenericDeviceType.RS232;
             DeviceProperties = new PropertiesViews.ArduinoPropertiesView.ArduinoPropertiesView();
         }
     }

@@ -17,6 +17,7 @@ using Garrolor.NotificationCenter.Config.Core.Interfaces;
 using Garrolor.NotificationCenter.Config.Core.Utils;
 using Garrolor.NotificationCenter.Config.Properties;
 using Microsoft.Practices.Unity;
+using WaiMvvmToolkit;
 using WaiMvvmToolkit.Commands;
 using WaiMvvmToolkit.Mediator;
 

@@ -104,7 +104,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Device
 
 		public DeviceSound()
 		{
-			DeviceType = GenericDeviceType.HardwareSound;
+			DeviceType = GenericDeviceType.Sound;
 			AvailableSoundDevices 				= new ObservableCollection<KeyValuePair<Guid, string>>();
 			SoundDeviceNames 	  				= new Collection<string>();
 

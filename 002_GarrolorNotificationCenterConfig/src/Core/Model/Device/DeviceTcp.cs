@@ -24,7 +24,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Device
 
         public DeviceTcp()
         {
-            DeviceType = GenericDeviceType.NetworkTcp;
+            DeviceType = GenericDeviceType.TCP;
             Active = true;
         }
 

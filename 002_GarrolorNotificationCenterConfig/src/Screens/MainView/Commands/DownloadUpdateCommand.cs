@@ -9,7 +9,7 @@ using System.Xml.Linq;
 using Garrolor.NotificationCenter.Config.Core;
 using Garrolor.NotificationCenter.Config.Core.Interfaces;
 using Garrolor.NotificationCenter.Config.Core.Service;
-using HexagonUpdater.Extensions;
+using GarrolorUpdater.Extensions;
 using NLog;
 using WaiMvvmToolkit.Base;
 using WaiMvvmToolkit.Commands;
@@ -60,13 +60,13 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView.Commands
 					Username = "",
 					Password = "",
 					CutoffDate = DateTime.Now.AddMonths(1),
-					ProcessName = "Hexagon.NotificationCenter.Config",
+					ProcessName = "Garrolor.NotificationCenter.Config",
 					IsEmbeddedUi = false,
 					IsTopMost = false,
 					UpdateFolderName = WebUpdaterPath,
 					UpdateFolderCurrentVersion = _applicationService.Version.ToString(),
 					Skin = _userPreferences.WindowTheme.ToString(),
-					WebUpdaterHostFilename = webUpdaterHostfilename + "\\WebUpdaterLib\\HexagonUpdater.exe",
+					WebUpdaterHostFilename = webUpdaterHostfilename + "\\WebUpdaterLib\\GarrolorUpdater.exe",
 					BuildBitString = _applicationService.Platform == ApplicationService.PlatformType.x64 ? "x64" : "x86",
 					CultureLanguage = Properties.Resources.Culture.Name
 				};
@@ -90,10 +90,10 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView.Commands
 			doc = RemoveAllNamespaces(doc);
 
 			doc.Root?.Add(new XElement("AlwaysForceTerminateProccess", true));
-			String settingsFilename = HexagonUpdaterExtensions.Extensions.GenerateSettingsFilename();
+			String settingsFilename = GarrolorUpdaterExtensions.Extensions.GenerateSettingsFilename();
 
 			doc.Save(settingsFilename);
-			HexagonUpdaterExtensions.Extensions.SpawnUpdater(@settingsFilename, Settings.WebUpdaterHostFilename);
+			GarrolorUpdaterExtensions.Extensions.SpawnUpdater(@settingsFilename, Settings.WebUpdaterHostFilename);
 		}
 
 		public static XDocument RemoveAllNamespaces(XDocument i_XmlDocument)

@@ -42,6 +42,9 @@ namespace Garrolor.NotificationCenter.Config.Screens.BasicView
                 };
                 editSoundView.ShowDialog();
             });
+
+            commonMediator.Register(MediatorMessages.BasicDetailsViewLoad, i_O => VisualStateManager.GoToElementState(LayoutRoot, "DetailsViewState", true));
+            BackToEventView.Click += (i_Sender, i_E) => VisualStateManager.GoToElementState(LayoutRoot, "EventViewState", true);
         }
 
         /// <summary>

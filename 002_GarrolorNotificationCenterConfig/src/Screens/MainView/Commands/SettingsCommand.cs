@@ -1,16 +1,24 @@
 using WaiMvvmToolkit.Base;
 using WaiMvvmToolkit.Commands;
 using WaiMvvmToolkit.Interfaces;
+using Garrolor.NotificationCenter.Config.Core;
 
 namespace Garrolor.NotificationCenter.Config.Screens.MainView.Commands
 {
 	public class SettingsCommand : IRelayCanExecuteCommand, ISettingsCommand
 	{
+		private readonly IMediator _mediator;
+
 		public MainViewModel ViewModel { get; set; }
+
+		public SettingsCommand(IMediator i_Mediator)
+		{
+			_mediator = i_Mediator;
+		}
 		
 		public void ExecuteCommand()
 		{
-
+			_mediator.NotifyColleagues(WindowEvents.OpenSettingsWindow);
 		}
 
 		public bool CanExecuteCommand()

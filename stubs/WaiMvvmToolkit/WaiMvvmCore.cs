@@ -53,9 +53,18 @@ namespace WaiMvvmToolkit
 
             foreach (Type contract in types.Where(i_T => i_T.IsInterface && i_T.Name.StartsWith("I")))
             {
-                Type implementation = types.FirstOrDefault(i_T => i_T.IsClass && !i_T.IsAbstract &&
-                                                                  i_T.Name == contract.Name.Substring(1) &&
-                                                                  contract.IsAssignableFrom(i_T));
+                Type implementation;
+                try
+                {
+                    implementation = types.FirstOrDefault(i_T => i_T.Name == contract.Name.Substring(1) && i_T.IsClass &&
+                                                                 !i_T.IsAbstract && contract.IsAssignableFrom(i_T));
+                }
+                catch (TypeLoadException)
+                {
+                    // The class needs a UI framework that this machine lacks.
+                    continue;
+                }
+
                 if (implementation == null)
                 {
                     continue;

@@ -22,6 +22,12 @@ namespace Garrolor.NotificationCenter.Config.Core.Service
 
         public void SaveAll()
         {
+            // Devices built while the store loads ask for a save before there is a store to save.
+            if (Devices == null)
+            {
+                return;
+            }
+
             string path = RegistryHelper.InstallDataPath;
             string complete = $"{path}\\{"DeviceAndAction"}\\DEFAULT.{"DeviceActions.XML"}";
             GenericDeviceCollection genericDeviceCol = new GenericDeviceCollection();

@@ -329,6 +329,11 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
 
             Actions.Remove(notifyAction);
 
+            if (Actions.Count == 0 && IsInNotificationTree)
+            {
+                WaiMvvmToolkit.IoC.UnityContainer.Resolve<IMediator>().NotifyColleagues(MediatorMessages.RemoveDevice, this);
+            }
+
             WaiMvvmToolkit.IoC.UnityContainer.Resolve<IMediator>().NotifyColleagues(MediatorMessages.SaveDeviceAndAction);
         }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Media;
 using Garrolor.NotificationCenter.Config.Controls.BasicItemDetailsView.Commands;
 using Garrolor.NotificationCenter.Config.Controls.BasicItemDetailsView.Model;
+using Garrolor.NotificationCenter.Config.Controls.NotificationTreeView;
 using Garrolor.NotificationCenter.Config.Core;
 using Garrolor.NotificationCenter.Config.Core.Interfaces;
 using Garrolor.NotificationCenter.Config.Core.Model.Base;
@@ -219,18 +220,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.BasicItemDetailsView
             NotifyAction action = i_Item?.Actions.FirstOrDefault(x => x.Continuous == i_Continuous) ?? i_Item?.Actions.FirstOrDefault();
             if (Find(action, out o_Device) != null)
             {
-                NotifyDevice copy = o_Device is DeviceSound
-                    ? new DeviceSound
-                    {
-                        Header = o_Device.Header,
-                        Description = o_Device.Description,
-                        TestCommand = o_Device.TestCommand,
-                        EditActionCommand = null,
-                        IsInNotificationTree = true
-                    }
-                    : o_Device.Clone();
-                copy.Actions.Add(action);
-                Trigger.Devices.Add(copy);
+                NotificationTreeViewModel.AddDeviceCopy(Trigger, o_Device, action);
             }
 
             _productService.SaveAll();

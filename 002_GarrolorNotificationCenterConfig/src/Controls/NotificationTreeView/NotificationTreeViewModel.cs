@@ -158,32 +158,40 @@ namespace Garrolor.NotificationCenter.Config.Controls.NotificationTreeView
 
                 if (existingDevice == null)
                 {
-                    // We need a new instance per trigger
-                    if (sourceDevice is DeviceSound)
-                    {
-                        DeviceSound sourceSoundDevice = sourceDevice as DeviceSound;
-                        DeviceSound newSoundDevice = new DeviceSound
-                        {
-                            Header = sourceSoundDevice.Header,
-                            Description = sourceSoundDevice.Description,
-                            TestCommand = sourceSoundDevice.TestCommand,
-                            EditActionCommand = null,
-                            IsInNotificationTree = true
-                        };
-                        newSoundDevice.Actions.Add(sourceAction);
-                        targetTrigger.Devices.Add(newSoundDevice);
-                    }
-                    else
-                    {
-                        NotifyDevice newDevice = sourceDevice.Clone();
-                        newDevice.Actions.Add(sourceAction);
-                        targetTrigger.Devices.Add(newDevice);
-                    }
+                    AddDeviceCopy(targetTrigger, sourceDevice, sourceAction);
                 }
                 else
                 {
                     existingDevice.Actions.Add(sourceAction);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Puts on the trigger a copy of the device that holds only the action.
+        /// </summary>
+        internal static void AddDeviceCopy(NotifyTrigger i_Trigger, NotifyDevice i_Source, NotifyAction i_Action)
+        {
+            // We need a new instance per trigger
+            if (i_Source is DeviceSound)
+            {
+                DeviceSound sourceSoundDevice = i_Source as DeviceSound;
+                DeviceSound newSoundDevice = new DeviceSound
+                {
+                    Header = sourceSoundDevice.Header,
+                    Description = sourceSoundDevice.Description,
+                    TestCommand = sourceSoundDevice.TestCommand,
+                    EditActionCommand = null,
+                    IsInNotificationTree = true
+                };
+                newSoundDevice.Actions.Add(i_Action);
+                i_Trigger.Devices.Add(newSoundDevice);
+            }
+            else
+            {
+                NotifyDevice newDevice = i_Source.Clone();
+                newDevice.Actions.Add(i_Action);
+                i_Trigger.Devices.Add(newDevice);
             }
         }
     }

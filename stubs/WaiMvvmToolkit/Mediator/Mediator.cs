@@ -1,7 +1,9 @@
 /*
- * Stand-in for the MVVM toolkit (not the real one): the mediator. NotifyColleagues calls, at once
- * and in order of registration, every action registered for an equal message. The list is locked,
- * since finalizers unregister from another thread.
+ * Stand-in for the MVVM toolkit (not the real one): the mediator. NotifyColleagues calls, in order
+ * of registration, every action registered for an equal message, before it returns. A message sent
+ * by one of those actions waits until the message being delivered has reached all of its actions,
+ * as it would on a UI dispatcher, and is then delivered in turn. The lists are locked, since
+ * finalizers unregister from another thread.
  */
 using System;
 using System.Collections.Generic;
@@ -14,6 +16,8 @@ namespace WaiMvvmToolkit.Mediator
     public class Mediator : IMediator
     {
         private readonly List<KeyValuePair<object, Action<object>>> _registrations = new List<KeyValuePair<object, Action<object>>>();
+        private readonly Queue<Action> _pending = new Queue<Action>();
+        private bool _isDelivering;
 
         public static IMediator Instance { get; } = new Mediator();
 
@@ -27,18 +31,55 @@ namespace WaiMvvmToolkit.Mediator
 
         public Task NotifyColleagues<T>(T i_Message, object i_Argument = null)
         {
-            List<Action<object>> actions;
+            var delivered = new TaskCompletionSource<bool>();
             lock (_registrations)
             {
-                actions = _registrations.Where(i_R => Equals(i_R.Key, i_Message)).Select(i_R => i_R.Value).ToList();
+                _pending.Enqueue(() =>
+                {
+                    List<Action<object>> actions;
+                    lock (_registrations)
+                    {
+                        actions = _registrations.Where(i_R => Equals(i_R.Key, i_Message)).Select(i_R => i_R.Value).ToList();
+                    }
+
+                    actions.ForEach(i_Action => i_Action(i_Argument));
+                    delivered.SetResult(true);
+                });
+                if (_isDelivering)
+                {
+                    return delivered.Task;
+                }
+
+                _isDelivering = true;
             }
 
-            foreach (Action<object> action in actions)
+            try
             {
-                action(i_Argument);
+                while (true)
+                {
+                    Action delivery;
+                    lock (_registrations)
+                    {
+                        if (_pending.Count == 0)
+                        {
+                            break;
+                        }
+
+                        delivery = _pending.Dequeue();
+                    }
+
+                    delivery();
+                }
+            }
+            finally
+            {
+                lock (_registrations)
+                {
+                    _isDelivering = false;
+                }
             }
 
-            return Task.CompletedTask;
+            return delivered.Task;
         }
 
         public void UnRegisterInstance(object i_Instance)

@@ -19,8 +19,7 @@ namespace NotificationCenter.Tests
         }
 
         /// <summary>
-        /// Writes a definitions file whose TCP device points at the listener; returns what the
-        /// listener received once the client is done.
+        /// Listens on a loopback port of its own; the task gives what one client sent.
         /// </summary>
         internal static Task<string> Listen(out int o_Port)
         {
@@ -40,7 +39,7 @@ namespace NotificationCenter.Tests
         }
 
         [Fact]
-        public void LoadsDefinitionsAndSendsAnOutputToItsDevice()
+        public async Task LoadsDefinitionsAndSendsAnOutputToItsDevice()
         {
             Task<string> received = Listen(out int port);
             string file = Path.Combine(_folder, "DeviceAndAction", "DEFAULT.DeviceActions.XML");
@@ -54,8 +53,7 @@ namespace NotificationCenter.Tests
             Assert.True(service.LoadDeviceOutputDefinitions(file));
             Assert.False(service.SendDeviceOutput("Unknown"));
             Assert.True(service.SendDeviceOutput("Hello"));
-            Assert.True(received.Wait(10000));
-            Assert.Equal("HELLO-TEXT", received.Result);
+            Assert.Equal("HELLO-TEXT", await received);
         }
 
         [Fact]

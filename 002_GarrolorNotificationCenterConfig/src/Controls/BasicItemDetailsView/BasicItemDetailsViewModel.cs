@@ -38,7 +38,11 @@ namespace Garrolor.NotificationCenter.Config.Controls.BasicItemDetailsView
             TestSoundCommand = i_TestSoundCommand.Wire(this);
             EditSoundCommand = i_EditSoundCommand.Wire(this);
 
-            CommonMediator.Register(MediatorMessages.BasicDetailsViewLoad, i_O => Trigger = i_O as NotifyTrigger);
+            CommonMediator.Register(MediatorMessages.BasicDetailsViewLoad, i_O =>
+            {
+                Trigger = i_O as NotifyTrigger;
+                ShowTrigger();
+            });
         }
 
         public BasicItemDetailsViewModel()
@@ -50,11 +54,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.BasicItemDetailsView
         public NotifyTrigger Trigger
         {
             get { return Get(() => Trigger); }
-            set
-            {
-                Set(() => Trigger, value);
-                ShowTrigger();
-            }
+            set { Set(() => Trigger, value); }
         }
 
         public ObservableCollection<BulbActionItems> AvailableLightBrushes

@@ -78,6 +78,7 @@ namespace NotificationCenter.Tests
             main.ClearSearchingNotificationCommand.Execute(null);
 
             Assert.True(Ready.IsWithinFilter);
+            Assert.All(Ready.Devices, i_D => Assert.True(i_D.IsWithinFilter));
             Assert.All(Ready.Devices.SelectMany(i_D => i_D.Actions), i_A => Assert.True(i_A.IsWithinFilter));
         }
 

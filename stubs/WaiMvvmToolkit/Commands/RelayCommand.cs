@@ -19,6 +19,7 @@ namespace WaiMvvmToolkit.Commands
     {
         private readonly Action<T> _execute;
         private readonly Func<T, bool> _canExecute;
+        private EventHandler _canExecuteChanged;
 
         public RelayCommand(Action<T> i_Execute, Func<T, bool> i_CanExecute = null)
         {
@@ -26,7 +27,22 @@ namespace WaiMvvmToolkit.Commands
             _canExecute = i_CanExecute;
         }
 
-        public event EventHandler CanExecuteChanged;
+        /// <summary>
+        /// Raised by RaiseCanExecuteChanged and, as WPF's own commands are, whenever WPF requeries.
+        /// </summary>
+        public event EventHandler CanExecuteChanged
+        {
+            add
+            {
+                _canExecuteChanged += value;
+                CommandManager.RequerySuggested += value;
+            }
+            remove
+            {
+                _canExecuteChanged -= value;
+                CommandManager.RequerySuggested -= value;
+            }
+        }
 
         public bool CanExecute(object i_Parameter)
         {
@@ -40,7 +56,7 @@ namespace WaiMvvmToolkit.Commands
 
         public void RaiseCanExecuteChanged()
         {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+            _canExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 }

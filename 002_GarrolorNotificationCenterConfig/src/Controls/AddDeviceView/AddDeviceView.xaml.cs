@@ -83,6 +83,8 @@ namespace Garrolor.NotificationCenter.Config.Controls.AddDeviceView
                 Set(() => AddedDevice, value);
                 if(value != null && !IsNewDeviceMode)
                     DeviceType = value.DeviceType;
+                else if(value == null && IsNewDeviceMode)
+                    LoadDevicePropertyControl(DeviceType);
             }
         }
 

@@ -189,7 +189,10 @@ namespace Garrolor.NotificationCenter.Config.Controls.NotificationTreeView
             }
             else
             {
-                NotifyDevice newDevice = i_Source.Clone();
+                // A light is copied as the light device that a trigger's Lights gathers.
+                NotifyDevice newDevice = i_Source is DeviceArduino
+                    ? new DeviceArduino { Header = i_Source.Header, Description = i_Source.Description, TestCommand = i_Source.TestCommand, IsInNotificationTree = true }
+                    : i_Source.Clone();
                 newDevice.Actions.Add(i_Action);
                 i_Trigger.Devices.Add(newDevice);
             }

@@ -127,6 +127,7 @@ namespace Garrolor.NotificationCenter.Config.Screens.BasicView
                     UpdateProductType();
                 }));
             });
+            CommonMediator.Register<MediatorMessages>(MediatorMessages.ChangedNotificationBaseDirectory, i_O => Load());
 
 
             SearchInNotificationCommand = new RelayCommand(() =>

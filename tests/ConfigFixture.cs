@@ -92,8 +92,8 @@ namespace NotificationCenter.Tests
 
         /// <summary>
         /// Loads the device store from the data folder and gives the product store the product,
-        /// Ready holding copies of the lights with red and of the panel with its reset, made as a
-        /// drop on a trigger makes them.
+        /// Ready holding copies, made by Clone, of the lights with red and of the panel with its
+        /// reset.
         /// </summary>
         public void Load(IDeviceService i_Devices, IProductService i_Products)
         {

@@ -161,6 +161,18 @@ namespace NotificationCenter.Tests
         }
 
         [Fact]
+        public void LoadingAndSavingTheDevicesKeepsTheActionsDescriptions()
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                _fixture.Load(_devices, _products);
+                _devices.SaveAll();
+            }
+
+            Assert.Equal("Red", SavedDevices(_fixture.Service).DeviceList.Single(i_D => i_D.Name == "Lights").Outputs.Single(i_O => i_O.TagName == ConfigFixture.RedTag).Description);
+        }
+
+        [Fact]
         public void AStringWithNoResourceFallsBackMarkedWithAsterisks()
         {
             Assert.Equal("*Red*", StringVerbosityEngine.GetString("NO-SUCH-ID", "Action_Description", "Red"));

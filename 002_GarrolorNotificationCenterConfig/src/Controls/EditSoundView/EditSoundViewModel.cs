@@ -113,20 +113,21 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
 
             DoneCommand = new RelayCommand(() =>
             {
+                if (!IsValidDescription) return;
+
+                var fileName = Path.GetFileName(EditSoundFilename);
+
+                if (fileName == null) return;
+
+                if (!Directory.Exists(SoundsDestFolder)) Directory.CreateDirectory(SoundsDestFolder);
+
+                File.Copy(EditSoundFilename, Path.Combine(SoundsDestFolder, fileName), true);
+
+                SelectedSound.Output = fileName;
+                SelectedSound.Description = EditDescription;
+
                 if (SelectedSound.IsNew)
                 {
-                    if (!IsValidDescription) return;
-
-                    var fileName = Path.GetFileName(EditSoundFilename);
-
-                    if (fileName == null) return;
-
-                    if (!Directory.Exists(SoundsDestFolder)) Directory.CreateDirectory(SoundsDestFolder);
-
-                    File.Copy(EditSoundFilename, Path.Combine(SoundsDestFolder, fileName), true);
-
-                    SelectedSound.Output = fileName;
-                    SelectedSound.Description = EditDescription;
                     SelectedSound.Continuous = false;
 
                     if (SelectedSound.Parent != null && SelectedSound.Parent.Actions != null)

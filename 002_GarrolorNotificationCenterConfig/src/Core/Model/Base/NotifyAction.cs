@@ -105,7 +105,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
         {
             Description = StringVerbosityEngine.GetString(Header.ToUpper(),
                     "Action_Description",
-                    Description
+                    Description, false
                     );
         }
 
@@ -119,7 +119,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
             {
                 Description = StringVerbosityEngine.GetString(SoundHelper.UniqueTagFromOutput(Output, TagName),
                         "Action_Description",
-                        Description
+                        Description, false
                         );
             } 
             else

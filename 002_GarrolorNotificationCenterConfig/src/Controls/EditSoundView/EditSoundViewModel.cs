@@ -148,6 +148,15 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
                         SelectedSound.Parent.Actions.Add(notifyAction);
                     }
                 }
+                else
+                {
+                    // The sound's looping copy holds the same file and stays the same sound.
+                    foreach (var notifyAction in _deviceService.Devices.Where(x => x.Actions.Contains(SelectedSound)).SelectMany(x => x.Actions).Where(x => x.Output == TemporaryOutput))
+                    {
+                        notifyAction.Output      = fileName;
+                        notifyAction.Description = EditDescription;
+                    }
+                }
 
                 SelectedSound.IsNew = false;
 

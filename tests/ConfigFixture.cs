@@ -29,6 +29,7 @@ namespace NotificationCenter.Tests
         public static readonly Guid ProductId = Guid.Parse("6e73fcc8-d5ee-4a37-a637-60e059de69a7");
         public static readonly Guid ReadyEventId = Guid.Parse("14a6ff8d-a08b-4830-ba07-84d6888e3abf");
         public static readonly Guid RunningEventId = Guid.Parse("0d1ac911-f1a3-4086-a211-d7f300f2c9b5");
+        public static readonly Guid HomingEventId = Guid.Parse("f413bf20-0d10-44f8-8090-88921ef88428");
 
         private readonly string _company = "Garrolor Tests " + Guid.NewGuid().ToString("N");
 
@@ -62,7 +63,8 @@ namespace NotificationCenter.Tests
         public NotificationService Service => new NotificationService(DataFolder) { AppEventBaseFileName = "Sample", NotificationBaseFileName = "Sample" };
 
         /// <summary>
-        /// Lays a fresh data folder: one product with the events Ready and Running, an RS232 device
+        /// Lays a fresh data folder: one product with the events Ready and Running and the advanced
+        /// event Homing, an RS232 device
         /// with red, red flashing and green actions, and a TCP device whose reset goes to the port.
         /// </summary>
         public void LayData(int i_Port = 1)
@@ -75,7 +77,8 @@ namespace NotificationCenter.Tests
             Directory.CreateDirectory(Path.Combine(DataFolder, "AppEvents"));
             new XElement("NotificationApplication", new XAttribute("AppName", "Sample"), new XAttribute("ID", ProductId), new XAttribute("Version", "1.0"),
                 new XElement("Event", new XAttribute("ID", ReadyEventId), new XAttribute("Name", "MachineReady")),
-                new XElement("Event", new XAttribute("ID", RunningEventId), new XAttribute("Name", "MachineRunning")))
+                new XElement("Event", new XAttribute("ID", RunningEventId), new XAttribute("Name", "MachineRunning")),
+                new XElement("Event", new XAttribute("ID", HomingEventId), new XAttribute("Name", "MachineHomingStarted"), new XAttribute("AdvancedEvent", true)))
                 .Save(Path.Combine(DataFolder, "AppEvents", "Sample.AppEvents.XML"));
 
             var lights = new GenericDeviceRS232 { Name = "Lights", SerialPortName = "COM1", SerialBaud = 9600, SerialDataBits = 8 };

@@ -120,15 +120,34 @@ namespace NotificationCenter.Tests
         public void ProductsSaveEachTriggerWithDevicesAsANotificationOfItsActionTags()
         {
             _fixture.Load(_devices, _products);
+            NotificationService service = _fixture.Service;
+            Assert.True(service.Load());
+            service.NotificationItemsMgr.NotificationList.Add(new NotificationItem { Event = service.NotifyApp.Events.Single(i_E => i_E.AdvancedEvent), DeviceOutput = { ConfigFixture.GreenTag } });
+            service.Save();
 
             _products.SaveAll();
 
-            NotificationService service = _fixture.Service;
             Assert.True(service.Load());
-            NotificationItem item = Assert.Single(service.NotificationItemsMgr.NotificationList);
+            NotificationItem item = Assert.Single(service.NotificationItemsMgr.NotificationList, i_N => !i_N.Event.AdvancedEvent);
             Assert.Equal(ConfigFixture.ReadyEventId, item.Event.ID);
             Assert.Equal(ConfigFixture.ProductId, item.Event.ParentApp);
             Assert.Equal(new[] { ConfigFixture.RedTag, "Reset" }, item.DeviceOutput);
+            Assert.Equal(new[] { ConfigFixture.GreenTag }, service.NotificationItemsMgr.NotificationList.Single(i_N => i_N.Event.AdvancedEvent).DeviceOutput);
+        }
+
+        [Fact]
+        public void AProductsEventsWrittenBackReplaceItsTriggersAndNoneLeaveItHidden()
+        {
+            _fixture.Load(_devices, _products);
+            NotifyProduct product = _products.Products.Single();
+
+            product.Events = product.Events;
+
+            Assert.Equal(new[] { ConfigFixture.ReadyEventId, ConfigFixture.RunningEventId }, product.Triggers.Select(i_T => i_T.ID));
+
+            product.Events = null;
+
+            Assert.False(product.HasVisibleChildren);
         }
 
         [Fact]

@@ -111,11 +111,13 @@ namespace Garrolor.NotificationCenter.Config
         private static void ActivateOriginalProcessWindow()
         {
             Process thisProcess = Process.GetCurrentProcess();
-            // SingleOrDefault allows at most one other copy; the current process is excluded by
-            // its Id.
+            // The first other copy is taken; the current process is excluded by its Id. None is
+            // left when the other copy has exited meanwhile.
             Process otherProcess =
                 Process.GetProcessesByName(GetProcessName()).
-                    SingleOrDefault(i_Process => i_Process.Id != thisProcess.Id);
+                    FirstOrDefault(i_Process => i_Process.Id != thisProcess.Id);
+            if (otherProcess == null)
+                return;
 
             //try Process.MainWindowHandle, works if the process was started from a GUI
             IntPtr windowHandle = otherProcess.MainWindowHandle;
@@ -195,8 +197,8 @@ namespace Garrolor.NotificationCenter.Config
 
         private static void App_Exit(object i_Sender, EventArgs i_EventArgs)
         {
-            // The icon is hidden only when no other copy with this name is running.
-            if (!HasMultipleProcesses() && _notifyIcon != null)
+            // This copy's icon is hidden, also when a restarted copy is already running.
+            if (_notifyIcon != null)
                 _notifyIcon.Visible = false;
         }
 

@@ -32,7 +32,8 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
                 EditDescription = TemporaryDescription = value.Description;
                 TemporaryOutput = value.Output;
 
-                EditSoundFilename = SoundSafeFilename = Path.GetFileName(value.Output);
+                // A sound's file lies in the Sound folder under its bare name.
+                EditSoundFilename = Path.Combine(SoundsDestFolder, SoundSafeFilename = Path.GetFileName(value.Output) ?? string.Empty);
             }
         }
 
@@ -53,7 +54,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
             get => Get<string>(() => EditSoundFilename);
             set
             {
-                if (Set(() => EditSoundFilename, value)) DoneCommand.RaiseCanExecuteChanged();
+                if (Set(() => EditSoundFilename, value)) DoneCommand?.RaiseCanExecuteChanged();
             }
         }
 
@@ -62,7 +63,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
             get => Get<string>(() => EditDescription);
             set
             {
-                if (Set(() => EditDescription, value)) DoneCommand.RaiseCanExecuteChanged();
+                if (Set(() => EditDescription, value)) DoneCommand?.RaiseCanExecuteChanged();
             }
         }
 
@@ -78,7 +79,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
 
                 if (notifyDevice == null) return false;
 
-                return string.Compare(EditDescription, Resources.CommonStrings_PlaysNewSound, StringComparison.CurrentCultureIgnoreCase) != 0 && notifyDevice.Actions.All(notifyAction => notifyAction.Description != EditDescription);
+                return string.Compare(EditDescription, Resources.CommonStrings_PlaysNewSound, StringComparison.CurrentCultureIgnoreCase) != 0 && notifyDevice.Actions.All(notifyAction => notifyAction.Description != EditDescription || notifyAction.Output == TemporaryOutput && !SelectedSound.IsNew);
             }
         }
 
@@ -103,7 +104,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
                     CheckPathExists = true,
                     Multiselect     = false
                 };
-                openFileDialog.ShowDialog();
+                if (openFileDialog.ShowDialog() != true) return;
 
                 EditSoundFilename = openFileDialog.FileName;
                 SoundSafeFilename = openFileDialog.SafeFileName;
@@ -121,7 +122,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
 
                 if (!Directory.Exists(SoundsDestFolder)) Directory.CreateDirectory(SoundsDestFolder);
 
-                File.Copy(EditSoundFilename, Path.Combine(SoundsDestFolder, fileName), true);
+                if (EditSoundFilename != Path.Combine(SoundsDestFolder, fileName)) File.Copy(EditSoundFilename, Path.Combine(SoundsDestFolder, fileName), true);
 
                 SelectedSound.Output = fileName;
                 SelectedSound.Description = EditDescription;

@@ -16,7 +16,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Service
         {
             string location = Assembly.GetEntryAssembly().Location;
             Logger.Trace("Platform location = " + location );
-            return location.ToLower().Contains("x86") ? PlatformType.x86 : PlatformType.x64;
+            return Environment.Is64BitProcess ? PlatformType.x64 : PlatformType.x86;
         }
 
         public PlatformType Platform { get { return GetPlatform(); } }

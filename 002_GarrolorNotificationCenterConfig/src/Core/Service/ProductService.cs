@@ -34,7 +34,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Service
                 ns.NotificationBaseFileName = product.AppName;
                 ns.Load();
 
-                ns.NotificationItemsMgr.NotificationList.Clear();
+                ns.NotificationItemsMgr.NotificationList.RemoveAll(i_Item => !i_Item.Event.AdvancedEvent);
 
                 foreach (NotifyTrigger trig in product.Triggers)
                 {

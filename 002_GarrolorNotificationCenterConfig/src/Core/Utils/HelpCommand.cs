@@ -18,6 +18,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
             
             if (Application.Current.MainWindow.GetType() == typeof(BasicShellWindow))
             {
+                HelpProvider.HelpTopic = HelpProvider.HelpBasicUsingSetup;
                 if (_BasicViewModel != null)
                 {
                     if (_BasicViewModel.IsSettingsWindowOpen)

@@ -72,10 +72,15 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
 
         public static void Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (sender is DependencyObject element)
+            {
+                HelpTopic = GetHelpString(element);
+            }
+
             string uri = Path.Combine(HelpPath, HelpFile);
             if (!File.Exists(uri))
             {
-                var folder = new FolderBrowserDialog
+                using var folder = new FolderBrowserDialog
                 {
                     Description = Resources.HelpProvider_Executed_Help_Folder,
                     SelectedPath = HelpPath,
@@ -98,8 +103,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
 
         public static string GetHelpString(DependencyObject obj)
         {
-            HelpTopic = (string)obj.GetValue(HelpStringProperty);
-            return HelpTopic;
+            return (string)obj.GetValue(HelpStringProperty);
         }
 
         public static void SetHelpString(DependencyObject obj, string value)

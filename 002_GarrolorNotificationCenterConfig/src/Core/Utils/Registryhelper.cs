@@ -25,6 +25,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
                     {
                         defaultPath = value.ToString();
                     }
+                    key.Dispose();
                 }
                 return defaultPath;
             }
@@ -36,6 +37,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
                 RegistryKey key = Registry.LocalMachine.OpenSubKey(subkey, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
                 key?.SetValue("InstallDataPath", value);
+                key?.Dispose();
             }
         }
 
@@ -47,6 +49,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
             if (key != null)
             {
                 key.SetValue("NotificationServiceSetupFullPath", AssemblyHelper.PathLocation);
+                key.Dispose();
             }
         }
     }

@@ -37,9 +37,8 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
         {
             get
             {
-                // With no triggers the product is hidden; note that the count is read directly, so
-                // Triggers must not be null here.
-                if (Triggers.Count > 0)
+                // With no triggers, or a null Triggers, the product is hidden.
+                if (Triggers != null && Triggers.Count > 0)
                 {
                     return Triggers.Any(x => x.HasVisibleChildren);
                 }
@@ -103,8 +102,8 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
 
                 return events;
             }
-            // A null value clears Triggers; any other value is mapped item by item and appended to
-            // the current collection, which is created first if it is null.
+            // A null value clears Triggers; any other value is mapped item by item into the current
+            // collection, which is created first if it is null and emptied otherwise.
             set
             {
                 if (value == null)
@@ -116,6 +115,10 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
                     if (Triggers == null)
                     {
                         Triggers = new ObservableCollection<NotifyTrigger>();
+                    }
+                    else
+                    {
+                        Triggers.Clear();
                     }
 
                     foreach (var appEvent in value)

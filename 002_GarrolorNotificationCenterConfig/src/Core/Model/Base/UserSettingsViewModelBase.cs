@@ -193,7 +193,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
                     NotificationServiceBaseDirectory = PathSelected;
                     CommonMediator.NotifyColleagues(MediatorMessages.ChangedNotificationBaseDirectory);
                 }
-                if (LanguageSelected.Name != _userPreferences.CurrentLanguage)
+                if (LanguageSelected != null && LanguageSelected.Name != _userPreferences.CurrentLanguage)
                 {
                     _userPreferences.CurrentLanguage = LanguageSelected.Name;
                     // If the user cancels here, the new language is held in the preferences object
@@ -211,7 +211,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
         }
         private void OnBrowse()
         {
-            System.Windows.Forms.FolderBrowserDialog browseDialog = new System.Windows.Forms.FolderBrowserDialog
+            using System.Windows.Forms.FolderBrowserDialog browseDialog = new System.Windows.Forms.FolderBrowserDialog
             {
                 Description = Resources.Select_Notification_Service_Base_Directory,
                 ShowNewFolderButton = true,

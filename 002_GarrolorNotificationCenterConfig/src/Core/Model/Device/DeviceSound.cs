@@ -112,8 +112,8 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Device
 			{
 				AvailableSoundDevices.Add(new KeyValuePair<Guid, string>(deviceInfo.Guid, deviceInfo.Description));
 				SoundDeviceNames.Add(deviceInfo.Description);
-				NotificationServiceBaseDirectory = RegistryHelper.InstallDataPath;
 			}
+			NotificationServiceBaseDirectory = RegistryHelper.InstallDataPath;
 			SetSoundDevice();
 
 			Active = true;

@@ -13,11 +13,12 @@ namespace GenericDeviceService
         {
             bool success = false;
 
-            collection = new GenericDeviceCollection();
+            GenericDeviceCollection loaded = new GenericDeviceCollection();
 
             try
             {
-                collection.Load(fileName);
+                loaded.Load(fileName);
+                collection = loaded;
                 success = true;
             }
             catch

@@ -122,7 +122,9 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
 
                 if (!Directory.Exists(SoundsDestFolder)) Directory.CreateDirectory(SoundsDestFolder);
 
-                if (EditSoundFilename != Path.Combine(SoundsDestFolder, fileName)) File.Copy(EditSoundFilename, Path.Combine(SoundsDestFolder, fileName), true);
+                var destFileName = Path.Combine(SoundsDestFolder, fileName);
+
+                if (EditSoundFilename != destFileName) File.Copy(EditSoundFilename, destFileName, true);
 
                 SelectedSound.Output = fileName;
                 SelectedSound.Description = EditDescription;

@@ -5,6 +5,8 @@
 using Garrolor.NotificationCenter.Config.Screens.MainView;
 
 using WaiMvvmToolkit.Attributes;
+using WaiMvvmToolkit.Base;
+using WaiMvvmToolkit.Commands;
 
 namespace Garrolor.NotificationCenter.Config.Core.Utils;
 
@@ -14,5 +16,5 @@ public interface IHelpCommand
 	MainViewModel ViewModel { get; set; }
 	void ExecuteCommand();
 	bool CanExecuteCommand();
-	global::WaiMvvmToolkit.Commands.RelayCommand Wire(global::WaiMvvmToolkit.Base.DynamicViewModelBase i_Vm);
+	RelayCommand Wire(DynamicViewModelBase i_Vm);
 }

@@ -3,6 +3,8 @@
  * and both checks receive that untyped argument.
  */
 using WaiMvvmToolkit.Attributes;
+using WaiMvvmToolkit.Base;
+using WaiMvvmToolkit.Commands;
 
 namespace Garrolor.NotificationCenter.Config.Controls.ActionsTreeView.Commands;
 
@@ -12,5 +14,5 @@ public interface IRemoveDeviceCommand
 	ActionsTreeViewModel ViewModel { get; set; }
 	void ExecuteCommand(object i_obj);
 	bool CanExecuteCommand(object i_obj);
-	global::WaiMvvmToolkit.Commands.RelayCommand<object> Wire(global::WaiMvvmToolkit.Base.DynamicViewModelBase i_Vm);
+	RelayCommand<object> Wire(DynamicViewModelBase i_Vm);
 }

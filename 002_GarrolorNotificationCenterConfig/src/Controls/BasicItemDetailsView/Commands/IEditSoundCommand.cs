@@ -5,6 +5,8 @@
 using Garrolor.NotificationCenter.Config.Core.Model.Base;
 
 using WaiMvvmToolkit.Attributes;
+using WaiMvvmToolkit.Base;
+using WaiMvvmToolkit.Commands;
 
 namespace Garrolor.NotificationCenter.Config.Controls.BasicItemDetailsView.Commands;
 
@@ -14,5 +16,5 @@ public interface IEditSoundCommand
 	BasicItemDetailsViewModel ViewModel { get; set; }
 	void ExecuteCommand(NotifyAction i_Action);
 	bool CanExecuteCommand(NotifyAction i_Action);
-	global::WaiMvvmToolkit.Commands.RelayCommand<NotifyAction> Wire(global::WaiMvvmToolkit.Base.DynamicViewModelBase i_Vm);
+	RelayCommand<NotifyAction> Wire(DynamicViewModelBase i_Vm);
 }

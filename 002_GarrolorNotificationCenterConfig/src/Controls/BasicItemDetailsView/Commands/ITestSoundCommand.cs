@@ -3,6 +3,8 @@
  * RelayCommand, so neither check takes an argument.
  */
 using WaiMvvmToolkit.Attributes;
+using WaiMvvmToolkit.Base;
+using WaiMvvmToolkit.Commands;
 
 namespace Garrolor.NotificationCenter.Config.Controls.BasicItemDetailsView.Commands;
 
@@ -12,5 +14,5 @@ public interface ITestSoundCommand
 	BasicItemDetailsViewModel ViewModel { get; set; }
 	void ExecuteCommand();
 	bool CanExecuteCommand();
-	global::WaiMvvmToolkit.Commands.RelayCommand Wire(global::WaiMvvmToolkit.Base.DynamicViewModelBase i_Vm);
+	RelayCommand Wire(DynamicViewModelBase i_Vm);
 }

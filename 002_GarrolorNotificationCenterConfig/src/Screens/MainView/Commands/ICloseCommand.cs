@@ -5,6 +5,8 @@
 using Garrolor.NotificationCenter.Config.Screens.MainView;
 
 using WaiMvvmToolkit.Attributes;
+using WaiMvvmToolkit.Base;
+using WaiMvvmToolkit.Commands;
 
 namespace Garrolor.NotificationCenter.Config.Screens.MainView.Commands;
 
@@ -14,5 +16,5 @@ public interface ICloseCommand
 	MainViewModel ViewModel { get; set; }
 	void ExecuteCommand();
 	bool CanExecuteCommand();
-	global::WaiMvvmToolkit.Commands.RelayCommand Wire(global::WaiMvvmToolkit.Base.DynamicViewModelBase i_Vm);
+	RelayCommand Wire(DynamicViewModelBase i_Vm);
 }

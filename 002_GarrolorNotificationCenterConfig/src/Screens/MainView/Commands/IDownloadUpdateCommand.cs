@@ -3,15 +3,17 @@
  * has the base type. IsUpdateAvailable adds a query beside the execute pair.
  */
 using WaiMvvmToolkit.Attributes;
+using WaiMvvmToolkit.Base;
+using WaiMvvmToolkit.Commands;
 
 namespace Garrolor.NotificationCenter.Config.Screens.MainView.Commands;
 
 [WaiMvvmIoc(Type = WaiMvvmIocType.Singelton)]
 public interface IDownloadUpdateCommand
 {
-	global::WaiMvvmToolkit.Base.DynamicViewModelBase ViewModel { get; set; }
+	DynamicViewModelBase ViewModel { get; set; }
 	void ExecuteCommand(object i_obj);
 	bool CanExecuteCommand(object i_obj);
-	global::WaiMvvmToolkit.Commands.RelayCommand<object> Wire(global::WaiMvvmToolkit.Base.DynamicViewModelBase i_Vm);
+	RelayCommand<object> Wire(DynamicViewModelBase i_Vm);
 	bool IsUpdateAvailable();
 }

@@ -7,11 +7,11 @@ namespace Garrolor.NotificationCenter.Config.Core.Method
 
 		public static string GetString(string i_ID, string i_Type, string i_Fallback, bool i_PutAsterisks = true)
 		{
-			var s = string.Format("ID_{0}_{1}", i_ID.Replace("-", "_"), i_Type);
-			var qq = Properties.Resources.ResourceManager.GetString(s);
-			if (!string.IsNullOrEmpty(qq))
+			var resourceName = string.Format("ID_{0}_{1}", i_ID.Replace("-", "_"), i_Type);
+			var resourceString = Properties.Resources.ResourceManager.GetString(resourceName);
+			if (!string.IsNullOrEmpty(resourceString))
 			{
-				return qq;
+				return resourceString;
 			}
 
 			return !i_PutAsterisks ? i_Fallback : string.Format("*{0}*", i_Fallback);

@@ -29,7 +29,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Service
             }
 
             string path = RegistryHelper.InstallDataPath;
-            string complete = $"{path}\\{"DeviceAndAction"}\\DEFAULT.{"DeviceActions.XML"}";
+            string complete = $"{path}\\DeviceAndAction\\DEFAULT.DeviceActions.XML";
             GenericDeviceCollection genericDeviceCol = new GenericDeviceCollection();
 
             foreach(NotifyDevice notifyDevice in Devices)
@@ -54,8 +54,8 @@ namespace Garrolor.NotificationCenter.Config.Core.Service
                 {
                     foreach (NotifyAction notifyAction in notifyDevice.Actions)
                     {
-                        GenericOutput genericOuput = Mapper.Map<GenericOutput>(notifyAction);
-                        genericDevice.Outputs.Add(genericOuput);
+                        GenericOutput genericOutput = Mapper.Map<GenericOutput>(notifyAction);
+                        genericDevice.Outputs.Add(genericOutput);
                     }
 
                     genericDeviceCol.DeviceList.Add(genericDevice);

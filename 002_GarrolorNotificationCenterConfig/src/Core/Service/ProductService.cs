@@ -146,9 +146,9 @@ namespace Garrolor.NotificationCenter.Config.Core.Service
                                             {
                                                 foreach (GenericOutput output in device.Outputs)
                                                 {
-                                                    foreach(string actioSearch in deviceActions)
+                                                    foreach(string actionSearch in deviceActions)
                                                     { 
-                                                        if (output.TagName.Equals(actioSearch))
+                                                        if (output.TagName.Equals(actionSearch))
                                                         {
                                                             notifyDev.Actions.Add(Mapper.Map<NotifyAction>(output));
                                                         }

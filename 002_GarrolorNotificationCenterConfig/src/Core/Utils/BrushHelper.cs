@@ -12,38 +12,38 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
                 return result;
             }
 
-            string TagToUpper = tagName.ToUpper();
-            if (TagToUpper.Equals("EF46C64F-E229-4872-9D25-A7E63780AECA"))
+            string tagToUpper = tagName.ToUpper();
+            if (tagToUpper.Equals("EF46C64F-E229-4872-9D25-A7E63780AECA"))
                 return Brushes.Red;
-            if (TagToUpper.Equals("CC51FA86-240A-48EF-82B1-1A60551591E3"))
+            if (tagToUpper.Equals("CC51FA86-240A-48EF-82B1-1A60551591E3"))
                 return Brushes.Red;
-            if (TagToUpper.Equals("31EBD0F0-1B46-4DD0-9593-EDA9F37FDB3A"))
+            if (tagToUpper.Equals("31EBD0F0-1B46-4DD0-9593-EDA9F37FDB3A"))
                 return Brushes.Yellow;
-            if (TagToUpper.Equals("DD41FA86-240A-48EF-82B1-1A60551591E3"))
+            if (tagToUpper.Equals("DD41FA86-240A-48EF-82B1-1A60551591E3"))
                 return Brushes.Yellow;
-            if (TagToUpper.Equals("510911BB-7122-452E-8698-04C016764633"))
+            if (tagToUpper.Equals("510911BB-7122-452E-8698-04C016764633"))
                 return Brushes.Green;
-            if (TagToUpper.Equals("E63B8A6B-76B2-4658-A0D3-F2FDB627CC1E"))
+            if (tagToUpper.Equals("E63B8A6B-76B2-4658-A0D3-F2FDB627CC1E"))
                 return Brushes.Green;
-            if (TagToUpper.Equals("F774AD01-D86A-458F-8547-3CC09FBF2829"))
+            if (tagToUpper.Equals("F774AD01-D86A-458F-8547-3CC09FBF2829"))
                 return Brushes.Blue;
-            if (TagToUpper.Equals("F73B8A6B-76B2-4658-A0D3-F2FDB627CC1E"))
+            if (tagToUpper.Equals("F73B8A6B-76B2-4658-A0D3-F2FDB627CC1E"))
                 return Brushes.Blue;
-            if (TagToUpper.Equals("ABC4AD01-D86A-458F-8547-3CC09FBF2829"))
+            if (tagToUpper.Equals("ABC4AD01-D86A-458F-8547-3CC09FBF2829"))
                 return Brushes.LightGray;
-            if (TagToUpper.Equals("DEF4AD01-D86A-458F-8547-3CC09FBF2829"))
+            if (tagToUpper.Equals("DEF4AD01-D86A-458F-8547-3CC09FBF2829"))
                 return Brushes.LightGray;
-            if (TagToUpper.Equals("D709CFD6-E0AC-43B3-AF03-93D03E2F70CF"))
+            if (tagToUpper.Equals("D709CFD6-E0AC-43B3-AF03-93D03E2F70CF"))
                 return Brushes.Cyan;
-            if (TagToUpper.Equals("6F885A1D-0FCC-4164-83DE-FEE8EFA24A01"))
+            if (tagToUpper.Equals("6F885A1D-0FCC-4164-83DE-FEE8EFA24A01"))
                 return Brushes.Cyan;
-            if (TagToUpper.Equals("2821B0E4-B8C7-4B12-8715-D037977574E7"))
+            if (tagToUpper.Equals("2821B0E4-B8C7-4B12-8715-D037977574E7"))
                 return new SolidColorBrush(Color.FromRgb(255, 191, 0));
-            if (TagToUpper.Equals("FF40B4E7-1A68-47A4-BB4A-460DE012E319"))
+            if (tagToUpper.Equals("FF40B4E7-1A68-47A4-BB4A-460DE012E319"))
                 return new SolidColorBrush(Color.FromRgb(255, 191, 0));
-            if (TagToUpper.Equals("D4908F67-9C95-46B2-970F-722E78A79B89"))
+            if (tagToUpper.Equals("D4908F67-9C95-46B2-970F-722E78A79B89"))
                 return Brushes.Purple;
-            if (TagToUpper.Equals("293468DF-C61B-4FCC-A9D0-0B817F3BEEF2"))
+            if (tagToUpper.Equals("293468DF-C61B-4FCC-A9D0-0B817F3BEEF2"))
                 return Brushes.Purple;
 
             return result;

@@ -11,7 +11,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
     public class HelpCommand : IRelayCanExecuteCommand, IHelpCommand
     {
         public MainViewModel ViewModel { get; set; }
-        private BasicViewModel _BasicViewModel;
+        private BasicViewModel _basicViewModel;
 
         public void ExecuteCommand()
         {
@@ -19,9 +19,9 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
             if (Application.Current.MainWindow.GetType() == typeof(BasicShellWindow))
             {
                 HelpProvider.HelpTopic = HelpProvider.HelpBasicUsingSetup;
-                if (_BasicViewModel != null)
+                if (_basicViewModel != null)
                 {
-                    if (_BasicViewModel.IsSettingsWindowOpen)
+                    if (_basicViewModel.IsSettingsWindowOpen)
                     {
                         HelpProvider.HelpTopic = HelpProvider.HelpBasicConfigureUserSettings;
                     }
@@ -43,7 +43,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
         public RelayCommand Wire(DynamicViewModelBase i_Vm)
         {
             ViewModel = i_Vm as MainViewModel;
-            _BasicViewModel = i_Vm as BasicViewModel;
+            _basicViewModel = i_Vm as BasicViewModel;
             return new RelayCommand(ExecuteCommand, CanExecuteCommand);
         }
     }

@@ -49,7 +49,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
 
         public static string UniqueTagFromOutput(string i_Output, string i_FallBack)
         {
-            var sound = AvailableSounds.FirstOrDefault((Sounds i_Sound) => i_Sound.Output.ToUpper().Equals(i_Output.ToUpper()));
+            var sound = AvailableSounds.FirstOrDefault(i_Sound => i_Sound.Output.ToUpper().Equals(i_Output.ToUpper()));
 
             if (sound != null)
             {

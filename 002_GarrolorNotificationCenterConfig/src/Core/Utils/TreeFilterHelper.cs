@@ -13,10 +13,10 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
             {
                 return;
             }
-            foreach (IFilterable iFiltarable in i_Tree)
+            foreach (IFilterable filterable in i_Tree)
             {
-                iFiltarable.IsWithinFilter = i_State;
-                SetIsWithinFilterForAll(iFiltarable.Children, i_State);
+                filterable.IsWithinFilter = i_State;
+                SetIsWithinFilterForAll(filterable.Children, i_State);
             }
         }
 
@@ -24,13 +24,13 @@ namespace Garrolor.NotificationCenter.Config.Core.Utils
         {
             if (i_Tree != null)
             {
-                foreach (IFilterable filtarable in i_Tree)
+                foreach (IFilterable filterable in i_Tree)
                 {
-                    if (i_Comp(filtarable))
+                    if (i_Comp(filterable))
                     {
-                        i_Found.Add(filtarable);
+                        i_Found.Add(filterable);
                     }
-                    Find(i_Found, filtarable.Children, i_Comp);
+                    Find(i_Found, filterable.Children, i_Comp);
                 }
             }
         }

@@ -273,16 +273,16 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
         /// removal is broadcast, inside it an emptied device is removed, and in both cases a save
         /// follows.
         /// </summary>
-        private void DoRemove(NotifyAction i_Obj)
+        private void DoRemove(NotifyAction i_NotifyAction)
         {
-            Actions.Remove(i_Obj);
+            Actions.Remove(i_NotifyAction);
             var mediator = WaiMvvmToolkit.IoC.UnityContainer.Resolve<IMediator>();
 
             if (!IsInNotificationTree)
             {
                 // The payload is an object array of device and action;
                 // OnRemoveActionFromAnotherTree depends on this order.
-                mediator.NotifyColleagues(MediatorMessages.RemovedAction, new object[] { this, i_Obj });
+                mediator.NotifyColleagues(MediatorMessages.RemovedAction, new object[] { this, i_NotifyAction });
             }
 
             // For example, removing the last of one action from a tree copy leaves Count 0, so the

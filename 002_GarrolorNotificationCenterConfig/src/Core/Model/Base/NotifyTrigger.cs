@@ -49,8 +49,8 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
                     return Get(() => Sounds);
                 }
 
-                var d = Devices.FirstOrDefault(x => x is Device.DeviceSound);
-                Sounds = d?.Actions;
+                var soundDevice = Devices.FirstOrDefault(x => x is Device.DeviceSound);
+                Sounds = soundDevice?.Actions;
                 return Get(() => Sounds);
             }
             set { Set(() => Sounds, value); }
@@ -91,15 +91,15 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
 
                 if (_deviceCount != Devices.Count)
                 {
-                    var d = new ObservableCollection<NotifyAction>();
-                    var dd = Devices.Where(x => x is Device.DeviceArduino);
+                    var lights = new ObservableCollection<NotifyAction>();
+                    var lightDevices = Devices.Where(x => x is Device.DeviceArduino);
 
-                    foreach (NotifyDevice i in dd)
+                    foreach (NotifyDevice lightDevice in lightDevices)
                     {
-                        d.AddRange(i.Actions);
+                        lights.AddRange(lightDevice.Actions);
                     }
 
-                    Lights = d;
+                    Lights = lights;
                     _deviceCount = Devices.Count;
                 }
 
@@ -156,11 +156,10 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
             RemoveDeviceCommand = new RelayCommand<NotifyDevice>(DoRemove);
         }
 
-        private void DoRemove(NotifyDevice obj)
+        private void DoRemove(NotifyDevice i_Device)
         {
-            Devices.Remove(obj);
-			var m = WaiMvvmToolkit.IoC.UnityContainer.Resolve<IMediator>();
-            m.NotifyColleagues(MediatorMessages.SaveDeviceAndAction, null);
+            Devices.Remove(i_Device);
+            WaiMvvmToolkit.IoC.UnityContainer.Resolve<IMediator>().NotifyColleagues(MediatorMessages.SaveDeviceAndAction, null);
         }
 
         public Guid ID

@@ -154,7 +154,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Device
 
 		public override void DoNew()
 		{
-			NotifyAction _notifyAction = new NotifyAction
+			NotifyAction notifyAction = new NotifyAction
 			{
 				Header = Guid.NewGuid().ToString(),
 				Description = string.Empty,
@@ -163,7 +163,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Device
 				Parent = this
 			};
 			// open edit dialog
-			Mediator.NotifyColleagues(WindowEvents.OpenEditActionSoundWindow, _notifyAction);
+			Mediator.NotifyColleagues(WindowEvents.OpenEditActionSoundWindow, notifyAction);
 		}
 
 		public override bool CanDoEdit(NotifyAction i_Arg)

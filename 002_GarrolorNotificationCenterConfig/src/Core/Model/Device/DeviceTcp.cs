@@ -45,7 +45,7 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Device
 
 		public override void DoNew()
 		{
-			var _notifyAction = new NotifyAction
+			var notifyAction = new NotifyAction
 			{
 				Header = Guid.NewGuid().ToString(),
 				Description = string.Empty,
@@ -53,16 +53,14 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Device
 				IsNew = true,
 				Parent = this
 			};
-			Actions.Add(_notifyAction);
+			Actions.Add(notifyAction);
 
-			var imed = IoC.UnityContainer.Resolve<IMediator>();
-			imed.NotifyColleagues(WindowEvents.OpenEditActionPacketWindow, _notifyAction);
+			IoC.UnityContainer.Resolve<IMediator>().NotifyColleagues(WindowEvents.OpenEditActionPacketWindow, notifyAction);
 		}
 
 		public override void DoEdit(NotifyAction i_NotifyAction)
 		{
-			var imed = IoC.UnityContainer.Resolve<IMediator>();
-			imed.NotifyColleagues(WindowEvents.OpenEditActionPacketWindow, i_NotifyAction);
+			IoC.UnityContainer.Resolve<IMediator>().NotifyColleagues(WindowEvents.OpenEditActionPacketWindow, i_NotifyAction);
 		}
 	}
 }

@@ -163,7 +163,7 @@ namespace Garrolor.NotificationCenter.Config
             open.Index = 0;
             var close = new MenuItem(Config.Properties.Resources.TrayRunner_Exit_Menu);
             // Shutdown raises Exit, where App_Exit hides the icon.
-            close.Click += (d, e) =>
+            close.Click += (i_Sender, i_Args) =>
                            Current.Shutdown();
             close.Index = 1;
 

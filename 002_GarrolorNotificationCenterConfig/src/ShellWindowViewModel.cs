@@ -15,7 +15,7 @@ namespace Garrolor.NotificationCenter.Config
 
     public ShellWindowViewModel(IHelpCommand i_HelpCommand, IDownloadUpdateCommand i_DownloadUpdateCommand)
     {
-      _iDownloadUpdateCommand = i_DownloadUpdateCommand;
+      _downloadUpdateCommand = i_DownloadUpdateCommand;
 
       OpenSettingsWindow = new RelayCommand(() => CommonMediator.NotifyColleagues(WindowEvents.OpenSettingsWindow));
       IdeaCenterCommand = new RelayCommand(OnIdeaCenterCommand, CheckForInternetConnection);
@@ -62,14 +62,14 @@ namespace Garrolor.NotificationCenter.Config
     }
 
 
-    private readonly IDownloadUpdateCommand _iDownloadUpdateCommand; 
+    private readonly IDownloadUpdateCommand _downloadUpdateCommand; 
     #endregion
 
     #region Methods
 
     private void ValidateUpdateAvailability()
     {
-      IsUpdateAvailable = CheckForInternetConnection() && _iDownloadUpdateCommand.IsUpdateAvailable();
+      IsUpdateAvailable = CheckForInternetConnection() && _downloadUpdateCommand.IsUpdateAvailable();
 
       IdeaCenterCommand.RaiseCanExecuteChanged();
       DownloadUpdateCommand.RaiseCanExecuteChanged();

@@ -41,9 +41,9 @@ namespace Garrolor.NotificationCenter.Config.Controls.ActionsTreeView
 
         #region Constructors
 
-        public ActionsTreeViewModel(IDeviceService i_deviceService, IRemoveDeviceCommand i_RemoveDeviceCommand)
+        public ActionsTreeViewModel(IDeviceService i_DeviceService, IRemoveDeviceCommand i_RemoveDeviceCommand)
         {
-            DeviceService = i_deviceService;
+            DeviceService = i_DeviceService;
 
             CommonMediator.Register(MediatorMessages.AddingNewDevice,
                 i_obj =>

@@ -87,9 +87,9 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
         public RelayCommand DoneCommand   { get; set; }
         public RelayCommand CancelCommand { get; set; }
 
-        public EditSoundViewModel(IDeviceService deviceService)
+        public EditSoundViewModel(IDeviceService i_DeviceService)
         {
-            _deviceService = deviceService;
+            _deviceService = i_DeviceService;
 
             BrowseCommand = new RelayCommand(() =>
             {
@@ -163,7 +163,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
 
                 SelectedSound.IsNew = false;
 
-                deviceService.SaveAll();
+                i_DeviceService.SaveAll();
 
                 Window window = Application.Current.Windows.Cast<Window>().SingleOrDefault(x => x.IsActive);
                 window?.Close();

@@ -26,7 +26,7 @@ namespace Garrolor.NotificationCenter.Config.Screens.BasicView
             get { return Get(() => Product); }
             set { Set(() => Product, value); }
         }
-        private readonly IUserPreferences _userPrefernces;
+        private readonly IUserPreferences _userPreferences;
         public int CurrentProductId { get; set; }
 
         public ThemeType WindowTheme
@@ -85,12 +85,12 @@ namespace Garrolor.NotificationCenter.Config.Screens.BasicView
         /// <summary>
         /// Constructor for the ViewModel
         /// </summary>
-        public BasicViewModel(IProductService i_ProductService, IDeviceService i_DeviceService, IUserPreferences i_UserPrefernces,
+        public BasicViewModel(IProductService i_ProductService, IDeviceService i_DeviceService, IUserPreferences i_UserPreferences,
             IHelpCommand i_HelpCommand)
         {
             _productService = i_ProductService;
             _deviceService = i_DeviceService;
-            _userPrefernces = i_UserPrefernces;
+            _userPreferences = i_UserPreferences;
 
             OpenDetailsViewCommand = new RelayCommand<NotifyTrigger>(arg => CommonMediator.NotifyColleagues(MediatorMessages.BasicDetailsViewLoad, arg));
 
@@ -122,7 +122,7 @@ namespace Garrolor.NotificationCenter.Config.Screens.BasicView
             {
                 DispatcherHelper.UiDispatcher.BeginInvoke(new Action(() =>
                 {
-                    WindowTheme = _userPrefernces.WindowTheme;
+                    WindowTheme = _userPreferences.WindowTheme;
                     Product = null;
                     UpdateProductType();
                 }));
@@ -135,10 +135,10 @@ namespace Garrolor.NotificationCenter.Config.Screens.BasicView
                 IsSearchingInNotification = !string.IsNullOrEmpty(SearchingStringInNotification);
                 if (IsSearchingInNotification)
                 {
-                    var tmpList = Product.Triggers.Where(i_NotifyAction => i_NotifyAction.Name.ToLower().Contains(SearchingStringInNotification.ToLower()) ||
-                                                                        i_NotifyAction.Description.ToLower().Contains(SearchingStringInNotification.ToLower()) ||
-                                                                        i_NotifyAction.Category.ToLower().Contains(SearchingStringInNotification.ToLower())).ToList();
-                    ProductTriggers = new ObservableCollection<NotifyTrigger>(tmpList);
+                    var matchingTriggers = Product.Triggers.Where(i_Trigger => i_Trigger.Name.ToLower().Contains(SearchingStringInNotification.ToLower()) ||
+                                                                        i_Trigger.Description.ToLower().Contains(SearchingStringInNotification.ToLower()) ||
+                                                                        i_Trigger.Category.ToLower().Contains(SearchingStringInNotification.ToLower())).ToList();
+                    ProductTriggers = new ObservableCollection<NotifyTrigger>(matchingTriggers);
                 }
             });
 
@@ -162,7 +162,7 @@ namespace Garrolor.NotificationCenter.Config.Screens.BasicView
                 }
                 IsProductVersionVisible = !Product.AppName.Equals("PC-DMIS");
                 ProductTriggers = new ObservableCollection<NotifyTrigger>(Product.Triggers);
-                _userPrefernces.CurrentProductId = CurrentProductId;
+                _userPreferences.CurrentProductId = CurrentProductId;
             }
         }
 
@@ -188,14 +188,14 @@ namespace Garrolor.NotificationCenter.Config.Screens.BasicView
                 return;
             }
 
-            CurrentProductId = _userPrefernces?.CurrentProductId ?? 0;
+            CurrentProductId = _userPreferences?.CurrentProductId ?? 0;
 
             if (_productService.Products != null && CurrentProductId >= _productService.Products.Count)
             {
                 CurrentProductId = 0;
             }
 
-            WindowTheme = _userPrefernces?.WindowTheme ?? default(ThemeType);
+            WindowTheme = _userPreferences?.WindowTheme ?? default(ThemeType);
 
             UpdateProductType();
 

@@ -27,10 +27,10 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView
 
 			if(MvvmViewModelBase.IsInDesignModeStatic) return;
 
-			WaiMvvmToolkit.Interfaces.IMediator iMediator = IoC.UnityContainer.Resolve<WaiMvvmToolkit.Interfaces.IMediator>();
+			WaiMvvmToolkit.Interfaces.IMediator mediator = IoC.UnityContainer.Resolve<WaiMvvmToolkit.Interfaces.IMediator>();
 			Window shellWindow = IoC.UnityContainer.Resolve<IShellWindow>() as Window;
 
-			iMediator.Register<WindowEvents>(WindowEvents.OpenEditActionSoundWindow, o =>
+			mediator.Register<WindowEvents>(WindowEvents.OpenEditActionSoundWindow, o =>
 															{
 																EditSoundView view = new EditSoundView() { Owner = shellWindow };
 																EditSoundViewModel viewModel = view.DataContext as EditSoundViewModel;
@@ -39,7 +39,7 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView
 																view.ShowDialog();
 															});
 
-			iMediator.Register<WindowEvents>(WindowEvents.OpenEditActionArduinoWindow, o =>
+			mediator.Register<WindowEvents>(WindowEvents.OpenEditActionArduinoWindow, o =>
 			{
 				EditArduinoView view = new EditArduinoView() { Owner = shellWindow };
 				EditArduinoViewModel viewModel = view.DataContext as EditArduinoViewModel;
@@ -48,7 +48,7 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView
 				view.ShowDialog();
 			});
 
-			iMediator.Register<WindowEvents>(WindowEvents.OpenEditActionPacketWindow, o =>
+			mediator.Register<WindowEvents>(WindowEvents.OpenEditActionPacketWindow, o =>
 			{
 				EditPacketView view = new EditPacketView() { Owner = shellWindow };
 				EditPacketViewModel viewModel = view.DataContext as EditPacketViewModel;
@@ -57,7 +57,7 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView
 				view.ShowDialog();
 			});
 
-			iMediator.Register<WindowEvents>(WindowEvents.OpenAddDeviceWindow, o =>
+			mediator.Register<WindowEvents>(WindowEvents.OpenAddDeviceWindow, o =>
 			{
 				AddDeviceView view = new AddDeviceView() { Owner = shellWindow };
 				AddDeviceViewModel viewModel = view.DataContext as AddDeviceViewModel;
@@ -70,10 +70,9 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView
 				view.ShowDialog();
 			});
 
-			iMediator.Register<WindowEvents>(WindowEvents.OpenSettingsWindow, o =>
+			mediator.Register<WindowEvents>(WindowEvents.OpenSettingsWindow, o =>
 			{
 				UserSettingsWindow view = new UserSettingsWindow() { Owner = shellWindow };
-				UserSettingsViewModel viewModel = view.DataContext as UserSettingsViewModel;
 				view.ShowDialog();
 			});
 		}
@@ -86,8 +85,8 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView
 
 	public class MainViewModel : ViewModelBase
 	{
-		private readonly IDeviceService _iDeviceService;
-		private readonly IProductService _iProductService;
+		private readonly IDeviceService _deviceService;
+		private readonly IProductService _productService;
 
 		public RelayCommand CloseCommand { get; set; }
 		public RelayCommand SaveAndCloseCommand { get; set; }
@@ -147,8 +146,8 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView
 
 		public MainViewModel(ICloseCommand i_CloseCommand, ISaveAndCloseCommand i_SaveAndCloseCommand, ISettingsCommand i_SettingsCommand, IDeviceService i_DeviceService, IProductService i_ProductService)
 		{
-			_iDeviceService = i_DeviceService;
-			_iProductService = i_ProductService;
+			_deviceService = i_DeviceService;
+			_productService = i_ProductService;
 
 			SaveAndCloseCommand = i_SaveAndCloseCommand.Wire(this);
 			CloseCommand = i_CloseCommand.Wire(this);
@@ -211,13 +210,13 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView
 
 		public void Save()
 		{
-			_iDeviceService.SaveAll();
-			_iProductService.SaveAll();
+			_deviceService.SaveAll();
+			_productService.SaveAll();
 		}
 
 		private void OnSaveDevice(object obj)
 		{
-			_iDeviceService.SaveAll();
+			_deviceService.SaveAll();
 		}
 
 		public enum RightPanelScreen

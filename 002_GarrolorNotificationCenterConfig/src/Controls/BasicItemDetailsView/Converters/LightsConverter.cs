@@ -44,9 +44,9 @@ namespace Garrolor.NotificationCenter.Config.Controls.BasicItemDetailsView.Conve
             if (notifyTrigger != null)
             {
                 var result = new List<NotifyAction>();
-                foreach (var deviceArduino in notifyTrigger.Devices.OfType<DeviceSound>())
+                foreach (var deviceSound in notifyTrigger.Devices.OfType<DeviceSound>())
                 {
-                    result.AddRange(deviceArduino.Actions);
+                    result.AddRange(deviceSound.Actions);
                 }
 
                 return result;

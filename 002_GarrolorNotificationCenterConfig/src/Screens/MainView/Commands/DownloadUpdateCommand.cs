@@ -29,11 +29,11 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView.Commands
 		private readonly IUserPreferences _userPreferences;
 
 		public string Configuration { get; set; }
-		public string WebUpdaterPath { get { return String.Format(_WebUpdaterPath, _applicationService.Version.Major, _applicationService.Version.Minor, Configuration); } }
+		public string WebUpdaterPath { get { return String.Format(_webUpdaterPath, _applicationService.Version.Major, _applicationService.Version.Minor, Configuration); } }
 
 		public DynamicViewModelBase ViewModel { get; set; }
-		private readonly string WebUpdateServer = "http://updates.example/WebUpdater";
-		private readonly String _WebUpdaterPath = "NotificationCenter\\\\{0}.{1}\\\\{2}";
+		private readonly string _webUpdateServer = "http://updates.example/WebUpdater";
+		private readonly String _webUpdaterPath = "NotificationCenter\\\\{0}.{1}\\\\{2}";
 
 		public DownloadUpdateCommand(IApplicationService i_ApplicationService, IUserPreferences i_UserPreferences)
 		{
@@ -56,7 +56,7 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView.Commands
 				string webUpdaterHostfilename = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
 				SerializableSettings settings = new SerializableSettings
 				{
-					Server = WebUpdateServer,
+					Server = _webUpdateServer,
 					Username = "",
 					Password = "",
 					CutoffDate = DateTime.Now.AddMonths(1),
@@ -81,10 +81,10 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView.Commands
 		{
 			XDocument doc = new XDocument();
 
-			using(XmlWriter w = doc.CreateWriter())
+			using(XmlWriter writer = doc.CreateWriter())
 			{
-				DataContractSerializer serive = new DataContractSerializer(Settings.GetType());
-				serive.WriteObject(w, Settings);
+				DataContractSerializer serializer = new DataContractSerializer(Settings.GetType());
+				serializer.WriteObject(writer, Settings);
 			}
 
 			doc = RemoveAllNamespaces(doc);
@@ -93,7 +93,7 @@ namespace Garrolor.NotificationCenter.Config.Screens.MainView.Commands
 			String settingsFilename = GarrolorUpdaterExtensions.Extensions.GenerateSettingsFilename();
 
 			doc.Save(settingsFilename);
-			GarrolorUpdaterExtensions.Extensions.SpawnUpdater(@settingsFilename, Settings.WebUpdaterHostFilename);
+			GarrolorUpdaterExtensions.Extensions.SpawnUpdater(settingsFilename, Settings.WebUpdaterHostFilename);
 		}
 
 		public static XDocument RemoveAllNamespaces(XDocument i_XmlDocument)

@@ -144,26 +144,26 @@ namespace Garrolor.NotificationCenter.Config.Core.Model.Base
             // Clearing first keeps repeated initialization, one per window opening, from
             // duplicating entries.
             AvailableLanguages.Clear();
-            AddAvailableCultureAndLangage("en");
-            AddAvailableCultureAndLangage("it");
-            AddAvailableCultureAndLangage("fr");
-            AddAvailableCultureAndLangage("de");
-            AddAvailableCultureAndLangage("es");
-            AddAvailableCultureAndLangage("pt");
-            AddAvailableCultureAndLangage("ja");
-            AddAvailableCultureAndLangage("zh-Hans");
-            AddAvailableCultureAndLangage("ko");
-            AddAvailableCultureAndLangage("pl");
-            AddAvailableCultureAndLangage("ru");
-            AddAvailableCultureAndLangage("cs");
-            AddAvailableCultureAndLangage("sv");
-            AddAvailableCultureAndLangage("zh-Hant");
-            AddAvailableCultureAndLangage("hu");
-            AddAvailableCultureAndLangage("tr");
-            AddAvailableCultureAndLangage("nl");
+            AddAvailableCultureAndLanguage("en");
+            AddAvailableCultureAndLanguage("it");
+            AddAvailableCultureAndLanguage("fr");
+            AddAvailableCultureAndLanguage("de");
+            AddAvailableCultureAndLanguage("es");
+            AddAvailableCultureAndLanguage("pt");
+            AddAvailableCultureAndLanguage("ja");
+            AddAvailableCultureAndLanguage("zh-Hans");
+            AddAvailableCultureAndLanguage("ko");
+            AddAvailableCultureAndLanguage("pl");
+            AddAvailableCultureAndLanguage("ru");
+            AddAvailableCultureAndLanguage("cs");
+            AddAvailableCultureAndLanguage("sv");
+            AddAvailableCultureAndLanguage("zh-Hant");
+            AddAvailableCultureAndLanguage("hu");
+            AddAvailableCultureAndLanguage("tr");
+            AddAvailableCultureAndLanguage("nl");
         }
 
-        private void AddAvailableCultureAndLangage(string culture)
+        private void AddAvailableCultureAndLanguage(string culture)
         {
             CultureInfo ci = new CultureInfo(culture);
             AvailableLanguages.Add(ci);

@@ -154,7 +154,7 @@ namespace Garrolor.NotificationCenter.Config.Controls.EditSoundView
                 else
                 {
                     // The sound's looping copy holds the same file and stays the same sound.
-                    foreach (var notifyAction in _deviceService.Devices.Where(x => x.Actions.Contains(SelectedSound)).SelectMany(x => x.Actions).Where(x => x.Output == TemporaryOutput))
+                    foreach (var notifyAction in i_DeviceService.Devices.Where(x => x.Actions.Contains(SelectedSound)).SelectMany(x => x.Actions).Where(x => x.Output == TemporaryOutput))
                     {
                         notifyAction.Output      = fileName;
                         notifyAction.Description = EditDescription;
